@@ -1,0 +1,46 @@
+using System;
+using Resto.Front.Api;
+using Serilog.Core;
+using Serilog.Events;
+
+namespace Plugin.LogEventSinks
+{
+    public class IikoSink : ILogEventSink
+    {
+        private readonly IFormatProvider _formatProvider;
+
+        public IikoSink(IFormatProvider formatProvider)
+        {
+            _formatProvider = formatProvider;
+        }
+
+        /// <summary>
+        /// Fatal maps to Error and Information to Info. Every other level, Error included, is
+        /// written as Warn, and only Fatal events pass their exception on.
+        /// </summary>
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage(_formatProvider);
+
+            if (logEvent.Level == LogEventLevel.Fatal)
+            {
+                if (logEvent.Exception != null)
+                {
+                    PluginContext.Log.Error(message, logEvent.Exception);
+                }
+                else
+                {
+                    PluginContext.Log.Error(message);
+                }
+            }
+            else if (logEvent.Level == LogEventLevel.Information)
+            {
+                PluginContext.Log.Info(message);
+            }
+            else
+            {
+                PluginContext.Log.Warn(message);
+            }
+        }
+    }
+}
