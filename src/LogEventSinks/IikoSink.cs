@@ -15,14 +15,14 @@ namespace Plugin.LogEventSinks
         }
 
         /// <summary>
-        /// Fatal maps to Error and Information to Info. Every other level, Error included, is
-        /// written as Warn, and only Fatal events pass their exception on.
+        /// Error and Fatal map to Error and pass their exception on, Information maps to Info, and
+        /// every other level is written as Warn.
         /// </summary>
         public void Emit(LogEvent logEvent)
         {
             var message = logEvent.RenderMessage(_formatProvider);
 
-            if (logEvent.Level == LogEventLevel.Fatal)
+            if (logEvent.Level >= LogEventLevel.Error)
             {
                 if (logEvent.Exception != null)
                 {

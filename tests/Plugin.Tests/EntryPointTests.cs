@@ -64,7 +64,7 @@ namespace Plugin.Tests
         }
 
         [Fact]
-        public void IikoSinkMapsFatalToErrorInformationToInfoAndTheRestToWarn()
+        public void IikoSinkMapsErrorAndFatalToErrorInformationToInfoAndTheRestToWarn()
         {
             var exception = new InvalidOperationException("broken");
 
@@ -82,7 +82,7 @@ namespace Plugin.Tests
                 ("Error", "fatal 7", exception),
                 ("Error", "fatal alone", null),
                 ("Info", "information", null),
-                ("Warn", "error", null),
+                ("Error", "error", exception),
                 ("Warn", "warning", (Exception)null),
             }, log.Calls);
         }
